@@ -115,6 +115,7 @@ public class Idol:MonoBehaviour
 		maxLevel=41;
 
 		isInvincibleMode=PlayerPrefs.GetInt(IS_INVINCIBLE_MODE,0);
+		restInvincibleTime=PlayerPrefs.GetInt(INVINCIBLE_TIME,defaultRestInvincibleTime);
 	}
 
 

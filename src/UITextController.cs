@@ -77,7 +77,7 @@ public class UITextController : MonoBehaviour {
 			case "CurrentMoneyText":
 				myText.text = idol.currentMoney.ToString();
 				break;
-			case "karmaText":
+			case "KarmaText":
 				myText.text = idol.karma.ToString();
 				break;
 			case "New":
