@@ -79,6 +79,7 @@ public static class Host
 	/// <summary>A tap on an enabled Button clicks it; on anything else it reaches the scripts' OnMouseDown and OnMouseUp.</summary>
 	static void Touch(string name, bool down, bool up)
 	{
+		Engine.RunStarts();
 		var target = Engine.Objects.FirstOrDefault(go => go.name == name && Visible(go));
 		if (target == null) { Engine.Output("nothing named " + name + " is on the screen"); return; }
 		var button = target.GetComponent<Button>();

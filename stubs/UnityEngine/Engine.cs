@@ -268,13 +268,19 @@ namespace UnityEngine
 			co.resumeAt = co.routine.Current is WaitForSeconds w ? time + w.seconds : time;
 		}
 
+		/// <summary>Start for each enabled behaviour on an active object that has not started; also before a tap is delivered, as the engine starts new objects before it handles input.</summary>
+		public static void RunStarts()
+		{
+			foreach (var mb in Behaviours())
+				if (mb.awoken && !mb.started && Live(mb)) { mb.started = true; Send(mb, "Start"); }
+		}
+
 		/// <summary>Runs one frame of 1/60 s: Starts, FixedUpdates with trigger checks, Updates, Invokes, coroutines, Destroys, then a scene load.</summary>
 		public static void Frame()
 		{
 			frame++;
 			Input.BeginFrame();
-			foreach (var mb in Behaviours())
-				if (mb.awoken && !mb.started && Live(mb)) { mb.started = true; Send(mb, "Start"); }
+			RunStarts();
 			while (fixedTime + FixedStep <= time + 1e-9)
 			{
 				fixedTime += FixedStep;
