@@ -86,17 +86,12 @@ public static class Host
 		if (down && up) Input.QueueMouseUp();
 		if (down && up && button != null && button.enabled) Engine.Guard(name + " onClick", () => button.onClick.Invoke());
 		else
-			foreach (var mb in target.GetComponents())
+			foreach (var mb in Engine.Behaviours().Where(b => b.gameObject == target).ToList())
 			{
 				if (down) Engine.Send(mb, "OnMouseDown");
 				if (up) Engine.Send(mb, "OnMouseUp");
 			}
 		Engine.Frame();
-	}
-
-	static IEnumerable<MonoBehaviour> GetComponents(this GameObject go)
-	{
-		return Engine.Behaviours().Where(mb => mb.gameObject == go).ToList();
 	}
 
 	/// <summary>Active, not under a disabled Canvas, not scaled to nothing and not off the screen.</summary>

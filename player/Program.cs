@@ -10,7 +10,8 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Console.OutputEncoding = System.Text.Encoding.UTF8;
-		bool android = Array.IndexOf(args, "Android") > 0 && Array.IndexOf(args, "--platform") >= 0;
+		int platform = Array.IndexOf(args, "--platform");
+		bool android = platform >= 0 && platform + 1 < args.Length && args[platform + 1] == "Android";
 		Host.Start("Title", android, Environment.TickCount);
 		if (!Console.IsInputRedirected) Console.WriteLine(Host.Help);
 		string line;
