@@ -198,7 +198,7 @@ namespace UnityEngine
 
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
-			if (value is Object o) return o is object && map.TryGetValue(o, out var mapped) ? mapped : value;
+			if (value is Object o) return map.TryGetValue(o, out var mapped) ? mapped : value;
 			if (value is Array array)
 			{
 				var copy = (Array)array.Clone();
