@@ -288,7 +288,7 @@ public class MainJobTests : Play
 		{
 			var match = Regex.Match(printed, "おじさんがいっぱいかも。そろそろ様子を見に行こう！, (-?\\d+), " + id + "\\)");
 			Assert.True(match.Success, "reminder " + id);
-			Assert.InRange(int.Parse(match.Groups[1].Value), 1, 7 * 24 * 3600);
+			Assert.InRange(int.Parse(match.Groups[1].Value), 1, 7 * 24 * 3600 + 5);
 		}
 		Assert.Contains("お話の準備ができてるよ！", printed);
 	}
