@@ -116,16 +116,14 @@ public static class Host
 	{
 		if (!Visible(go)) return;
 		var parts = new List<string>();
-		{
-			var text = go.GetComponent<Text>();
-			if (text != null && text.enabled && text.text.Length > 0) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"" + Alpha(text.color));
-			var image = go.GetComponent<Image>();
-			if (image != null && image.enabled && image.sprite != null) parts.Add(image.sprite.name + Alpha(image.color) + (image.fillAmount < 1 ? " fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : string.Empty));
-			var sprite = go.GetComponent<SpriteRenderer>();
-			if (sprite != null && sprite.enabled && sprite.sprite != null) parts.Add(sprite.sprite.name + Alpha(sprite.color));
-			var button = go.GetComponent<Button>();
-			if (button != null && button.enabled) parts.Add("[button]");
-		}
+		var text = go.GetComponent<Text>();
+		if (text != null && text.enabled && text.text.Length > 0) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"" + Alpha(text.color));
+		var image = go.GetComponent<Image>();
+		if (image != null && image.enabled && image.sprite != null) parts.Add(image.sprite.name + Alpha(image.color) + (image.fillAmount < 1 ? " fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : string.Empty));
+		var sprite = go.GetComponent<SpriteRenderer>();
+		if (sprite != null && sprite.enabled && sprite.sprite != null) parts.Add(sprite.sprite.name + Alpha(sprite.color));
+		var button = go.GetComponent<Button>();
+		if (button != null && button.enabled) parts.Add("[button]");
 		if (parts.Count > 0) Engine.Output(new string(' ', depth * 2) + go.name + ": " + string.Join(" ", parts));
 		foreach (var child in Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i).gameObject).ToList())
 			Show(child, parts.Count > 0 ? depth + 1 : depth);
