@@ -137,6 +137,25 @@ public class MainJobTests : Play
 	}
 
 	[Fact]
+	public void MainComesBackWithItsScreenAfterAStageLevelUpAndTheEnding()
+	{
+		Returning("level", 11, "isStageUp", 1);
+		Start("Main");
+		Do("wait 0.2");
+		string screen = Screen();
+		Assert.Contains("LevelText: \"11\"", screen);
+		Assert.DoesNotContain("TalkButton", screen);
+		Do("wait 4");
+		Assert.Contains("TalkButton", Screen());
+
+		Fresh();
+		Returning("level", 41, "isStageUp", 1, "endingWatchFlag", 1, "Roundnum", 1);
+		Start("Main");
+		Do("wait 0.2");
+		Assert.Contains("ToNextRoundButton", Screen());
+	}
+
+	[Fact]
 	public void KarmaCautionComesOnceAndTheBadEndResetsTheLevelsMoney()
 	{
 		Returning("karma", 79, "level", 3, "currentMoney", "100");
