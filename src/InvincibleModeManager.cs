@@ -48,11 +48,9 @@ public class InvincibleModeManager : MonoBehaviour {
 			PlayerPrefs.SetInt (idol.IS_INVINCIBLE_MODE, idol.isInvincibleMode);
 			idol.UpdateFeverTicket (3);
 		}
-		// Only subtracts the remainder when it fits, so the countdown never goes below zero here;
-		// a larger remainder leaves it unchanged.
-		if(restInvincibleTime >= pastedTime) {
-			restInvincibleTime -= pastedTime;
-		}
+		// The remainder comes off the countdown whatever its size; at 0 or below Idol.Update ends
+		// invincible mode.
+		restInvincibleTime -= pastedTime;
 	}
 
 	void RestInvincibleTimeDecrease () {
@@ -91,9 +89,7 @@ public class InvincibleModeManager : MonoBehaviour {
 					PlayerPrefs.SetInt (idol.IS_INVINCIBLE_MODE, idol.isInvincibleMode);
 					idol.UpdateFeverTicket (3);
 				}
-				if(restInvincibleTime >= pastedTime) {
-					restInvincibleTime -= pastedTime;
-				}
+				restInvincibleTime -= pastedTime;
 			}
 		}
 	}

@@ -133,6 +133,23 @@ public class RuleTests : Play
 	}
 
 	[Fact]
+	public void TimeAwayComesOffTheInvincibleCountdownWhateverIsLeft()
+	{
+		Returning("isInvincibleMode", 1, "invincibleTime", 3600, "closedTime", Ago(2));
+		Start("Main");
+		Do("wait 0.2");
+		Assert.Equal(0, PlayerPrefs.GetInt("isInvincibleMode"));
+		Assert.Equal(3, Idol.feverTicket);
+
+		Fresh();
+		Returning("isInvincibleMode", 1, "invincibleTime", 3600, "closedTime", Ago(0.5));
+		Start("Main");
+		Do("wait 0.2");
+		Assert.Equal("∞", Find<Text>("RestFaverCount").text);
+		Assert.InRange(Idol.restInvincibleTime, 1790, 1800);
+	}
+
+	[Fact]
 	public void OfflineTimeRefillsByWholePeriodsAndWrapsTheRemainder()
 	{
 		// 9 h away: one full 8 h period, and 3600 s more than the 100 s left gives one more.
