@@ -225,6 +225,7 @@ public class MainJobTests : Play
 		Start("Main");
 		Do("wait 0.2", "tap InvincibleButton", "wait 1");
 		Assert.True(Shown("PaySelectCanvas"));
+		AppStore.PayNextPurchase();
 		Do("tap PayYesButton", "wait 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("isInvincibleMode"));
 		Assert.Equal(100, Idol.feverTicket);

@@ -133,6 +133,18 @@ public class RuleTests : Play
 	}
 
 	[Fact]
+	public void AnUnpaidPurchaseLeavesInvincibleModeOff()
+	{
+		Returning("feverTicket", 1);
+		Start("Main");
+		Do("wait 0.2", "tap InvincibleButton", "wait 1", "tap PayYesButton", "wait 1");
+		Assert.Contains("[store] invincible mode: not paid", Printed());
+		Assert.Equal(0, PlayerPrefs.GetInt("isInvincibleMode"));
+		Assert.Equal(1, Idol.feverTicket);
+		Assert.False(GameObject.Find("PaySelectCanvas").GetComponent<Canvas>().enabled);
+	}
+
+	[Fact]
 	public void TimeAwayComesOffTheInvincibleCountdownWhateverIsLeft()
 	{
 		Returning("isInvincibleMode", 1, "invincibleTime", 3600, "closedTime", Ago(2));
