@@ -91,7 +91,9 @@ public static class Host
 				if (down) Engine.Send(mb, "OnMouseDown");
 				if (up) Engine.Send(mb, "OnMouseUp");
 			}
-		Engine.Frame();
+		// A finger can't tap again at once: a tap or a release is followed by 0.1 s of game time.
+		if (up) Engine.Run(0.1f);
+		else Engine.Frame();
 	}
 
 	/// <summary>Active, not under a disabled Canvas, not scaled to nothing and not off the screen.</summary>
@@ -108,6 +110,7 @@ public static class Host
 
 	static void Show()
 	{
+		Engine.RunStarts();
 		Engine.Output("== " + Engine.ActiveScene + " (" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s) ==");
 		foreach (var go in Engine.Objects.Where(o => o.transform.parent == null).ToList()) Show(go, 0);
 	}

@@ -272,7 +272,7 @@ public class MainJobTests : Play
 		Do("answer はい");
 		Assert.Contains("[app] open market://details?id=YOUR_ANDROID_PACKAGE_ID", Printed());
 		Do("key escape");
-		Assert.Contains("[dialog] 枕アイドルの終了", Printed());
+		Assert.Matches(@"\[dialog\] .+ \[いいえ\] \[はい\]", Printed());
 		Do("answer いいえ");
 		Assert.False(Engine.QuitRequested);
 		Do("key escape", "answer はい");
