@@ -599,8 +599,7 @@ public class GameManager : MonoBehaviour
 
         talkButtonObject.GetComponent<Image>().enabled = true;
         talkButtonObject.GetComponent<Button>().enabled = true;
-        // The talk count text stays hidden here even when the buttons return.
-        talkButtonObject.transform.FindChild("Badge").transform.FindChild("RestTalkCount").gameObject.GetComponent<Text>().enabled = false;
+        talkButtonObject.transform.FindChild("Badge").transform.FindChild("RestTalkCount").gameObject.GetComponent<Text>().enabled = true;
         talkButtonObject.SetActive(true);
 
         dictionaryButtonObject.GetComponent<Image>().enabled = true;

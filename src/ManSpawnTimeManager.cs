@@ -91,8 +91,9 @@ public class ManSpawnTimeManager : MonoBehaviour {
 		if (restSpawnTime >= addTime) {
 			restSpawnTime -= addTime;
 		} else {
-			// When the remainder exceeds the saved timer it wraps into the next period, e.g. 2
-			// left and 3 elapsed gives 5 + 2 - 3 = 4.
+			// When the remainder exceeds the saved timer, one more man was earned and it wraps
+			// into the next period, e.g. 2 left and 3 elapsed gives 5 + 2 - 3 = 4.
+			addTimes++;
 			restSpawnTime = spawnTimePerMan + restSpawnTime - addTime;
 		}
 		// Delayed half a second so the spawner is ready before spawns are added.
@@ -145,6 +146,7 @@ public class ManSpawnTimeManager : MonoBehaviour {
 				if (restSpawnTime >= addTime) {
 					restSpawnTime -= addTime;
 				} else {
+					addTimes++;
 					restSpawnTime = spawnTimePerMan + restSpawnTime - addTime;
 				}
 				StartCoroutine (SetMan (0.5f, addTimes));

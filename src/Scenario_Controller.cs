@@ -57,6 +57,7 @@ public class Scenario_Controller: MonoBehaviour
     private int special_id;
     private bool fadeInFlag;
     private bool sp_flag;
+    private bool isSceneLoading;
 
     private static bool RoundnumFlag = false;
 
@@ -346,9 +347,10 @@ public class Scenario_Controller: MonoBehaviour
         }
 
         // Reached only after a tap past the last row, because SetNextLine then only increments the
-        // counter.
-        if (current_sequence > text_max + 1)
+        // counter. isSceneLoading queues loadScene once, not every frame.
+        if (current_sequence > text_max + 1 && !isSceneLoading)
         {
+            isSceneLoading = true;
             Invoke("loadScene", 1f);
         }
 

@@ -22,7 +22,9 @@ public class TutorialManController : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (this.isTouched) {
+		// Waits out the frame of the touch's own mouse-up, so TutorialImageController, whatever
+		// its update order, can't take that mouse-up as a tap on page 3 as well.
+		if (this.isTouched && !Input.GetMouseButtonUp (0)) {
 			// Applied once, because isTouched is cleared in the same frame.
 			this.mySprite.color *= 0.9f;
 			Instantiate ((GameObject)Resources.Load ("Particle/VanishEffect"),

@@ -65,6 +65,13 @@ public class MainJobTests : Play
 		Start("Main");
 		Do("wait 0.6");
 		Assert.Equal(7, Men);
+
+		// 37 s away with 1 s left: 7 whole periods, and the 2 s more than the 1 s left earn one more.
+		Fresh();
+		Returning("closedTime", Ago(37.8 / 3600), "restSpawnTime", 1);
+		Start("Main");
+		Do("wait 0.6");
+		Assert.Equal(8, Men);
 	}
 
 	[Fact]
