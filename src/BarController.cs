@@ -17,7 +17,7 @@ public class BarController : MonoBehaviour {
 		// The level-41 cap and the check for zero needed money keep the division valid. At the cap
 		// the bar stays full.
 		if (this.transform.name == "CoinBar" && idol.neededMoney != 0 && idol.level < 41) {
-			this.changeScale = (float)idol.currentMoney / (float)idol.neededMoney;
+			this.changeScale = (float)idol.currentMoney / idol.neededMoney;
 			this.newBarScale = this.BarScaleDifferenceCalculation (this.barImage.fillAmount, this.changeScale);
 			barImage.fillAmount = this.newBarScale;
 		}else if(this.transform.name == "CoinBar" && idol.level >= 41){
@@ -40,9 +40,7 @@ public class BarController : MonoBehaviour {
 		} else {
 			baseValue += (actValue - baseValue) * 0.1f;
 		}
-		float retValue = baseValue;
-
-		return retValue;
+		return baseValue;
 	}
 
 	private Vector3 HeartScaleDifferenceCalculation(float baseValue ,float actValue)
@@ -54,8 +52,6 @@ public class BarController : MonoBehaviour {
 		} else {
 			baseValue += (karmaScale - baseValue) * 0.1f;
 		}
-		Vector3 retValue = new Vector3 (1f,baseValue,1f);
-
-		return retValue;
+		return new Vector3 (1f,baseValue,1f);
 	}
 }

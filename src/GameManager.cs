@@ -651,7 +651,7 @@ public class GameManager : MonoBehaviour
         }
         NextRoundSelectWindowClose();
         Invoke("MainSceneReload", 1f);
-        Instantiate((GameObject)Resources.Load("Prefabs/LoadingEFfect"), transform.position, transform.rotation);
+        Instantiate(Resources.Load("Prefabs/LoadingEFfect"), transform.position, transform.rotation);
     }
 
     public void NextRoundSelectWindowOpen() {

@@ -224,9 +224,7 @@ public class Idol:MonoBehaviour
 		// Money toward the next level stops growing once the level reaches maxLevel (41).
 		if(level<maxLevel)
 		{
-			double temp=getMoney*roundMagnification;
-
-			currentMoney +=(long)temp;
+			currentMoney +=(long)(getMoney*roundMagnification);
 			if(currentMoney>100000000000000000)
 			{
 				currentMoney=99999999999999999;

@@ -37,7 +37,7 @@ public class StageController : MonoBehaviour
 
     private float LoadIsFirstTime()
     {
-        return PlayerPrefs.GetFloat(FIRST_STARTUP, defaultValue); ;
+        return PlayerPrefs.GetFloat(FIRST_STARTUP, defaultValue);
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ public class StartButton : MonoBehaviour {
 		// シーン遷移をしない
 		asyncOperation.allowSceneActivation = false;
 		// ローディング画面を表示
-		Instantiate((GameObject)Resources.Load("Prefabs/LoadingEFfect"),
+		Instantiate(Resources.Load("Prefabs/LoadingEFfect"),
 			transform.position,
 			transform.rotation);
 

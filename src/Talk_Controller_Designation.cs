@@ -535,7 +535,7 @@ public class Talk_Controller_Designation : MonoBehaviour {
 
     public void SummonKarmaReleaseHerat()
     {
-        Instantiate((GameObject)Resources.Load("Particle/KarmaReleaseHeart"), transform.position, transform.rotation);
+        Instantiate(Resources.Load("Particle/KarmaReleaseHeart"), transform.position, transform.rotation);
     }
 
     private void ToJumpMainScene()

@@ -27,7 +27,7 @@ public class TutorialManController : MonoBehaviour {
 		if (this.isTouched && !Input.GetMouseButtonUp (0)) {
 			// Applied once, because isTouched is cleared in the same frame.
 			this.mySprite.color *= 0.9f;
-			Instantiate ((GameObject)Resources.Load ("Particle/VanishEffect"),
+			Instantiate (Resources.Load ("Particle/VanishEffect"),
 				this.transform.position,
 				this.transform.rotation);
 			Destroy (this.gameObject, 1f);

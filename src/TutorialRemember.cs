@@ -25,7 +25,7 @@ public class TutorialRemember : MonoBehaviour {
 			}
 			if (this.isTutorialMode && this.currentPage < 7) {
 				this.mainCanvas.enabled = false;
-				Instantiate ((GameObject)Resources.Load ("Prefabs/TutorialImageObject"), transform.position + new Vector3 (5f, 0, 0), transform.rotation);
+				Instantiate (Resources.Load ("Prefabs/TutorialImageObject"), transform.position + new Vector3 (5f, 0, 0), transform.rotation);
 				this.nextPage = this.currentPage;
 				this.nextPage++;
 			}

@@ -215,9 +215,9 @@ public class UITextController : MonoBehaviour {
 		myText.text = myText.text.Replace( "," , string.Empty );
 		dispValue = long.Parse( myText.text );
 		if ( dispValue < actValue ) {
-			dispValue += (long)System.Math.Ceiling( (double)( ( actValue - dispValue ) * 0.1f ) );
+			dispValue += (long)System.Math.Ceiling( ( actValue - dispValue ) * 0.1f );
 		} else {
-			dispValue += ( -1L * (long)System.Math.Ceiling( (double)System.Math.Abs( ( actValue - dispValue ) * 0.1f ) ) );
+			dispValue += ( -1L * (long)System.Math.Ceiling( System.Math.Abs( ( actValue - dispValue ) * 0.1f ) ) );
 		}
 		return dispValue;
 	}
