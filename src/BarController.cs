@@ -16,11 +16,11 @@ public class BarController : MonoBehaviour {
 	void Update () {
 		// The level-41 cap and the check for zero needed money keep the division valid. At the cap
 		// the bar stays full.
-		if (this.transform.name == "CoinBar" && idol.neededMoney != 0 && idol.level < 41) {
+		if (this.transform.name == "CoinBar" && idol.neededMoney != 0 && idol.level < idol.maxLevel) {
 			this.changeScale = (float)idol.currentMoney / idol.neededMoney;
 			this.newBarScale = this.BarScaleDifferenceCalculation (this.barImage.fillAmount, this.changeScale);
 			barImage.fillAmount = this.newBarScale;
-		}else if(this.transform.name == "CoinBar" && idol.level >= 41){
+		}else if(this.transform.name == "CoinBar" && idol.level >= idol.maxLevel){
 			barImage.fillAmount = 1;
 		}
 

@@ -150,7 +150,7 @@ public class GameManager : MonoBehaviour
             }
 
             /* エンディングシーンを一度も見ていなかったら38歳になった瞬間にエンディングシーンへジャンプ */
-            if(idol.level == 41 && PlayerPrefs.GetInt("endingWatchFlag", 0) == 0){
+            if(idol.level == idol.maxLevel && PlayerPrefs.GetInt("endingWatchFlag", 0) == 0){
                 Instantiate(Resources.Load("Particle/WhiteOut"), transform.position, transform.rotation);
                 Invoke("ScenarioSceneJump", 0.5f);
                 isStageUp = 0;
@@ -176,7 +176,7 @@ public class GameManager : MonoBehaviour
         if(SceneManager.GetActiveScene().name == "Main" && idol.level % 5 == 1 && idol.level != 1 && isStageUp == 1){
             
             /* 38歳以上はステージレベルアップは起こさない */
-            if(idol.level < 41){
+            if(idol.level < idol.maxLevel){
                 ButtonHide();
                 spawner.enabled = true;
                 spawnerObject.SetActive(false);
@@ -261,13 +261,13 @@ public class GameManager : MonoBehaviour
 
             // Runs every frame in Main. It reopens the database and re-reads this level's target,
             // so a level change is picked up on the next frame.
-            if(idol.currentMoney >= neededMoney && idol.level < 41 && idol.karma < karmaDeadLine){
+            if(idol.currentMoney >= neededMoney && idol.level < idol.maxLevel && idol.karma < karmaDeadLine){
                 isMax = true;
             }
 
             // Level 41 without a watched ending forces isMax. The level < 41 branch below does
             // nothing for it, so this only keeps isEffectTime raised.
-            if(idol.level == 41 &&  PlayerPrefs.GetInt("endingWatchFlag") == 0){
+            if(idol.level == idol.maxLevel &&  PlayerPrefs.GetInt("endingWatchFlag") == 0){
                 isMax = true;
             }
 
@@ -288,7 +288,7 @@ public class GameManager : MonoBehaviour
                 // until ButtonActive or ScenarioJumpSelectNo clears it.
                 isEffectTime = true;
                 /* 38以下はオリジナルストーリー進行時の処理 */
-                if(idol.level < 41){
+                if(idol.level < idol.maxLevel){
                     
                     // Marks this level's story scene as unlocked, keyed by the level before
                     // UpdateLevel runs, e.g. "Scenario5" for the 5→6 step.
@@ -312,7 +312,7 @@ public class GameManager : MonoBehaviour
                     // Reaching 41 skips the choice window and goes straight to the story scene.
                     // The delays space out the spawner hide (0.1 s), the BGM fade, the white-out
                     // (3.5 s) and the scene load (4 s).
-                    if(idol.level != 41){
+                    if(idol.level != idol.maxLevel){
                         spawnerObject.SetActive(false);
                         Invoke("ScenarioJumpSelectWindowOpen", 4f);
                     }else{
@@ -621,7 +621,7 @@ public class GameManager : MonoBehaviour
         invincibleButtonObject.SetActive(true);
 
         // The next-round button returns only from level 41 on.
-        if(idol.level >= 41){
+        if(idol.level >= idol.maxLevel){
             toNextRoundButton.enabled = true;
             toNextRoundButtonImage.enabled = true;
         }

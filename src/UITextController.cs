@@ -143,7 +143,7 @@ public class UITextController : MonoBehaviour {
 		case "CurrentMoneyText":
 			actualValue = idol.currentMoney;
 			// From level 41 on, this text is blanked.
-			if ( idol.level < 41 ) {
+			if ( idol.level < idol.maxLevel ) {
 				displayValue = DifferenceCalculation( displayValue , actualValue );
 				myText.text = string.Format( "{0:#,0}" , displayValue );
 			} else {
@@ -159,7 +159,7 @@ public class UITextController : MonoBehaviour {
 			// The last matching row wins, and no row leaves the previous text. needed_money must
 			// come back as a string, or the cast throws.
 			foreach ( DataRow dataRow in dataTable.Rows ) {
-				if ( idol.level < 41 ) {
+				if ( idol.level < idol.maxLevel ) {
 					myText.text = (string)dataRow["needed_money"];
 				}
 			}
@@ -178,7 +178,7 @@ public class UITextController : MonoBehaviour {
 			selectQuery = "select * from stages where idol_level = " + idolLevel;
 			dataTable = sqlDB.ExecuteQuery( selectQuery );
 			foreach ( DataRow dataRow in dataTable.Rows ) {
-				if ( idol.level < 41 ) {
+				if ( idol.level < idol.maxLevel ) {
 					myText.text = (string)dataRow["name"];
 				}
 			}
