@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class GotNewManController : MonoBehaviour {
 	[SerializeField] private float axisValue;
 	[SerializeField] private float baseSpeed;
-	[SerializeField] private float faef;
+	[SerializeField] private float moveDistance;
 	public bool isGotNewMan;
 	[SerializeField] private Vector3 basePosition;
 	[SerializeField] private Image flameImage;
@@ -60,7 +60,7 @@ public class GotNewManController : MonoBehaviour {
 			}
 		}
 
-		this.faef = axisValue * baseSpeed * Time.deltaTime;
+		this.moveDistance = axisValue * baseSpeed * Time.deltaTime;
 		// The step is axisValue × 50 units per second, so full speed is 50 units per second.
 		transform.Translate (new Vector3 (axisValue * baseSpeed * Time.deltaTime, 0, 0));
 	}

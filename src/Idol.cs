@@ -333,23 +333,23 @@ public class Idol:MonoBehaviour
 		return loadMoney;
 	}
 
-	public void GetMan(string str)
+	public void GetMan(string manName)
 	{
 		// Object names end in "(Clone)" when instantiated, so the rest must be an index from 0 to
 		// 25 into sales.
-		str=str.Replace("(Clone)",string.Empty);
-		int tempInt=int.Parse(str);
-		if(PlayerPrefs.GetInt("NewMan"+tempInt.ToString())==0)
+		manName=manName.Replace("(Clone)",string.Empty);
+		int manNumber=int.Parse(manName);
+		if(PlayerPrefs.GetInt("NewMan"+manNumber.ToString())==0)
 		{
 			isDictionaryNew=1;
 			PlayerPrefs.SetInt(IS_DICTIONARY_NEW,isDictionaryNew);
-			PlayerPrefs.SetInt("NewMan"+tempInt.ToString(),1);
+			PlayerPrefs.SetInt("NewMan"+manNumber.ToString(),1);
 			gotNewManController.isGotNewMan=false;
 			// It is set false then true so that a watcher sees the change even if the flag was
 			// already true.
 			gotNewManController.isGotNewMan=true;
 		}
-		sales[tempInt]++;
-		PlayerPrefs.SetInt("Man"+tempInt.ToString(),sales[tempInt]);
+		sales[manNumber]++;
+		PlayerPrefs.SetInt("Man"+manNumber.ToString(),sales[manNumber]);
 	}
 }
