@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: Idol's bounds, the data, and the missing classes' decisions.</summary>
+/// <summary>The rules the scenes rest on: Idol's bounds, the data, the timers, and the spawner, fever, talk and purchase decisions.</summary>
 public class RuleTests : Play
 {
 	[Fact]

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs of the Talk, Scenario, Config and Dictionary scenes, played through the player's commands.</summary>
-public class SceneJobTests : Play
+/// <summary>What the Talk, Scenario, Config and Dictionary scenes do, played through the player's commands.</summary>
+public class OtherSceneTests : Play
 {
 	static string Line { get { return Find<Text>(Engine.ActiveScene == "Talk" ? "TalkText" : "ScenarioText").text; } }
 	static string Speaker { get { return Find<Text>("CharacterName").text; } }

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs of the Title and Main scenes, played through the player's commands.</summary>
-public class MainJobTests : Play
+/// <summary>What the Title and Main scenes do, played through the player's commands.</summary>
+public class MainSceneTests : Play
 {
 	static bool Shown(string canvas) { return GameObject.Find(canvas).GetComponent<Canvas>().enabled; }
 
